@@ -252,11 +252,13 @@ public class AudioManager : MonoBehaviour {
     {
         if (soundOff)
             return;
+        AudioSource source = GetComponent<AudioSource>();
+        source.clip = runSound;
+        source.Play();
     }
 
     public void StopRunSound()
     {
-        if (soundOff)
-            return;
+        GetComponent<AudioSource>().Stop();
     }
 }

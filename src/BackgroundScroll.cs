@@ -44,7 +44,7 @@ public class BackgroundScroll : MonoBehaviour
     {
         // Texture scroll follows horizontal speed. With scrollspeed 0.4, velocity 10 and a 0.02 s
         // frame, the offset grows by 0.08.
-        if (GameManager.Instance.getRunnerState() >= GameManager.runnerState.CONTROLABLE)
+        if (GameManager.Instance.getRunnerState() >= 2)
         {
             velocity = player.velocity;
             Vector2 offset = _renderer.material.mainTextureOffset;
@@ -54,7 +54,7 @@ public class BackgroundScroll : MonoBehaviour
 
         // Before control starts, the parent moves against the body's motion. Once x reaches
         // boundaryX it stops, and stays stopped until reset.
-        if (UpdateMovement && GameManager.Instance.getRunnerState() < GameManager.runnerState.CONTROLABLE)
+        if (UpdateMovement && GameManager.Instance.getRunnerState() < 2)
         {
             Vector3 _pos = bgParent.position;
             _pos.x = bgParent.position.x - moveParts.velocity.x * moveSpeed * Time.deltaTime;

@@ -1031,6 +1031,9 @@ public class GameManager : MonoBehaviour
                 distanceMeter2.ChangeTarget(currentTorso.transform);
 
                 bgScroll.reset(TorsoRigidbody);
+                FindObjectOfType<BackgroundScroll>().reset(TorsoRigidbody);
+                FindObjectOfType<MasterBGscroller>().newPlayer(TorsoRigidbody, newPlayer.GetComponent<Rigidbody2D>());
+                FindObjectOfType<LightMaster>().reset();
                 
 
                 audioManager.reset();

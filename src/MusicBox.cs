@@ -6,7 +6,8 @@ public class MusicBox : MonoBehaviour {
 
     public AudioClip mainTheme;
 
-	void Start () {
+	// Awake, so the theme is already playing when AudioManager applies a saved music-off switch.
+	void Awake () {
         _audioSource.clip  = mainTheme;
         _audioSource.Play();
 	}
