@@ -333,7 +333,8 @@ public static class GameScene
     }
 
     /// <summary>
-    /// A runner: its own body carries the ragdoll until take-off or a foul.
+    /// A runner: its own body carries the ragdoll until take-off or a foul. The torso sits at the
+    /// runner's position, where GameManager places each new runner.
     /// </summary>
     static GameObject Runner(string name, GameObject parent, bool ginger)
     {
@@ -345,13 +346,13 @@ public static class GameScene
         moveParts move = runner.AddComponent<moveParts>();
         move.mask = 1 << PadLayer;
 
-        GameObject torso = Part("Torso", runner, 0, -1.5f, 0.8f, 1.2f, true);
+        GameObject torso = Part("Torso", runner, 0, -2, 0.8f, 1.2f, true);
         torso.AddComponent<Animator>();
         torso.AddComponent<TorsoManager>().ginger = ginger;
         torso.GetComponent<restInPeace>().isTorso = true;
         torso.GetComponent<raajaIrti>().isTorso = true;
 
-        GameObject head = Part("Head", torso, 0, -0.5f, 0, 0, false, false);
+        GameObject head = Part("Head", torso, 0, -1, 0, 0, false, false);
         Head face = head.AddComponent<Head>();
         face.normal = new Sprite { name = "normal" };
         face.sad = new Sprite { name = "sad" };
@@ -370,16 +371,16 @@ public static class GameScene
         head.GetComponent<raajaIrti>().HeadSprite = new Sprite { name = "broken" };
         if (ginger)
         {
-            Obj("Mullet", head, 0, -0.3f).AddComponent<SpriteRenderer>();
+            Obj("Mullet", head, 0, -0.8f).AddComponent<SpriteRenderer>();
             head.GetComponent<restInPeace>().gingerHead = true;
         }
 
-        Part("ArmL", torso, -0.5f, -1.5f, 0.3f, 1, false);
-        GameObject arm = Part("ArmR", torso, 0.5f, -1.5f, 0.3f, 1, false);
-        Box(Obj("ArmHit", arm, 0.5f, -2), 0.4f, 0.4f, true).gameObject.AddComponent<CollideDeads>();
+        Part("ArmL", torso, -0.5f, -2, 0.3f, 1, false);
+        GameObject arm = Part("ArmR", torso, 0.5f, -2, 0.3f, 1, false);
+        Box(Obj("ArmHit", arm, 0.5f, -2.5f), 0.4f, 0.4f, true).gameObject.AddComponent<CollideDeads>();
         Set(arm.transform.FindChild("ArmHit").GetComponent<CollideDeads>(), "bounceForce", new Vector2(5, 5));
-        Part("LegL", torso, -0.2f, -2.4f, 0.3f, 0.8f, false);
-        Part("LegR", torso, 0.2f, -2.4f, 0.3f, 0.8f, false);
+        Part("LegL", torso, -0.2f, -2.5f, 0.3f, 0.6f, false);
+        Part("LegR", torso, 0.2f, -2.5f, 0.3f, 0.6f, false);
         // The feet collide from the start, so touching the sand while running fouls.
         GameObject left = Part("FootL", torso, -0.2f, -2.9f, 0.3f, 0.2f, true);
         GameObject right = Part("FootR", torso, 0.2f, -2.9f, 0.3f, 0.2f, true);

@@ -45,6 +45,8 @@ public static class Program
             Engine.Load(XffectScene.Build);
         else
             Engine.Load(GameScene.Build);
+        // The first frame runs as the scene opens, so every script has started before any input.
+        Engine.Frame();
     }
 
     public static void Frames(int n)

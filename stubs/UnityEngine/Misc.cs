@@ -120,7 +120,15 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new();
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
+        /// <summary>As in Unity, a listener that throws is logged and the others still run.</summary>
+        public void Invoke()
+        {
+            foreach (var l in listeners.ToArray())
+            {
+                try { l(); }
+                catch (System.Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message); }
+            }
+        }
     }
 }
 
