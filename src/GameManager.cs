@@ -1075,9 +1075,9 @@ public class GameManager : MonoBehaviour
 
     public void setRunnerState(int newstate)
     {
-        // State only moves forward; equal or lower states are ignored, so only a new player
-        // returns it to 0.
-        if (newstate < runnerState) { return; }
+        // State only moves forward; equal or lower states are ignored, but 0 is taken back, as
+        // closing the settings panel during the run does.
+        if (newstate < runnerState && newstate != 0) { return; }
 
         if (newstate == runnerState) { return; }
 
@@ -1139,9 +1139,9 @@ public class GameManager : MonoBehaviour
    
 
     /// <summary>
-    /// Reading the state also forces it to 10 while a foul is set.
+    /// The state reads as 10 while a foul is set; Update stores it on the transition.
     /// </summary>
-    public int getRunnerState() {if (_foul) { runnerState = 10; } return runnerState; }
+    public int getRunnerState() {if (_foul) { return 10; } return runnerState; }
 
     public void RestartScene()
     {
