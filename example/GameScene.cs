@@ -89,8 +89,8 @@ public static class GameScene
 
         GameObject prefabs = Obj("Prefabs");
         prefabs.SetActive(false);
-        GameObject birdPrefab = Bird(prefabs);
         GameObject bird = Bird(null);
+        GameObject birdPrefab = Bird(prefabs);
         bird.GetComponent<FlyingThing>().bIRD = birdPrefab;
 
         GameObject sweeper = Obj("DeadSwipper", null, 70, SandTop + 1);
@@ -405,6 +405,8 @@ public static class GameScene
         if (width > 0)
             Box(part, width, height).enabled = colliding;
         HingeJoint2D hinge = part.AddComponent<HingeJoint2D>();
+        // The limbs' hinges are off while the runner carries them; the Foul broadcast turns them on.
+        hinge.enabled = !isLimb;
         if (isLimb)
             part.AddComponent<limb>();
         part.AddComponent<restInPeace>();

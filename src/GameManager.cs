@@ -357,8 +357,8 @@ public class GameManager : MonoBehaviour
         if (runnerState <= 1)
         {
             // A runner that is still at state 0 or 1 after passing x = 50 has not jumped in time
-            // and is fouled.
-            if (TorsoRigidbody.transform.position.x  > 50){ setFoul(); }
+            // and is fouled; the runner's own Foul also lets the body go limp.
+            if (TorsoRigidbody.transform.position.x  > 50){ currentTorso.transform.parent.GetComponent<moveParts>().Foul(); }
             
             }
         
