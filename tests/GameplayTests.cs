@@ -11,18 +11,6 @@ public class GameplayTests
     static GameManager Gm => GameManager.Instance;
     static Rigidbody2D Torso => Gm.GetTorso();
 
-    /// <summary>Runs frame by frame until the condition holds; the screen then, or null if it never did.</summary>
-    static string Until(Func<bool> done, int maxFrames = 400, string command = "frames 1")
-    {
-        for (int i = 0; i < maxFrames; i++)
-        {
-            string screen = Play.Do(command);
-            if (done())
-                return screen;
-        }
-        return null;
-    }
-
     static bool Limp(Rigidbody2D torso) => torso.transform.parent == null && !torso.isKinematic;
 
     // ---- 1 Launch ----
@@ -133,7 +121,7 @@ public class GameplayTests
         Assert.Contains("runner state 1", screen);
         Assert.Equal(0, Play.Pref("Jumps"));
 
-        screen = Until(() => Gm.getRunnerState() == 2, 100, "hold d 1");
+        screen = Play.Until(() => Gm.getRunnerState() == 2, 100, "hold d 1");
         Assert.NotNull(screen);
         Assert.Contains("sounds: Jump", screen);
         Assert.Equal(1, Play.Pref("Jumps"));
@@ -146,7 +134,7 @@ public class GameplayTests
     {
         Play.Launch();
         Play.Do("hold d 124");
-        string screen = Until(() => Gm._foul, 20);
+        string screen = Play.Until(() => Gm._foul, 20);
         Assert.NotNull(screen);
         Assert.Contains("Distance: Foul! | Distance2: Foul! |", screen);
         Assert.Contains("sounds: Foul", screen);
@@ -176,7 +164,7 @@ public class GameplayTests
         {
             // A slow runner drops off the runway's end onto the sand before reaching the referee.
             Play.Do("hold d 115");
-            screen = Until(() => Gm._foul, 100);
+            screen = Play.Until(() => Gm._foul, 100);
             Assert.True(Torso.position.x < 47 && Torso.position.y < -4, "fouled at " + Torso.position);
         }
         else
@@ -184,7 +172,7 @@ public class GameplayTests
             // The referee stands aside, so nothing but the line at x 50 can foul the runner.
             Play.Find("Tuomari").transform.position = new Vector3(48, 40, 0);
             Play.Do("hold d 100");
-            screen = Until(() => Gm._foul, 100, "hold d 1");
+            screen = Play.Until(() => Gm._foul, 100, "hold d 1");
             Assert.True(Torso.position.x > 50 && Torso.position.x < 51 && Torso.position.y > -4, "fouled at " + Torso.position);
         }
         Assert.Contains("sounds: Foul", screen);
@@ -256,7 +244,7 @@ public class GameplayTests
         GameObject soul = Play.Find("BoostSoul");
         Play.Jump(104);
 
-        string screen = Until(() => soul.activeSelf, 200);
+        string screen = Play.Until(() => soul.activeSelf, 200);
         Assert.NotNull(screen);
         Assert.Contains("DeadBounce", screen);
         Assert.True(Play.Pref("Dead Bounces") >= 1);
@@ -281,9 +269,9 @@ public class GameplayTests
     {
         Play.Launch();
         Play.Jump(118);
-        Assert.NotNull(Until(() => Torso.position.y < -4));
+        Assert.NotNull(Play.Until(() => Torso.position.y < -4));
         Assert.Equal(0, Play.Pref("Sand Bounces"));
-        string screen = Until(() => Play.Pref("Sand Bounces") > 0, 20);
+        string screen = Play.Until(() => Play.Pref("Sand Bounces") > 0, 20);
         Assert.NotNull(screen);
         Assert.Contains("SandBounce", screen);
         Assert.Contains(Enumerable.Range(0, 3).Select(i => Play.Find("SandFx" + i)), fx => fx.activeSelf && fx.transform.position.y == -8);
@@ -314,7 +302,7 @@ public class GameplayTests
     {
         Play.Launch();
         Play.Jump(118);
-        Assert.NotNull(Until(() => Torso.velocity.x < 1));
+        Assert.NotNull(Play.Until(() => Torso.velocity.x < 1));
         string screen = Play.Do("frames 140");
         Assert.Contains("runner state 2", screen);
         Assert.Contains("panels in: none", screen);

@@ -17,18 +17,10 @@ public class MenuTests
         return rest.Substring(0, rest.IndexOf('\n')).Trim();
     }
 
-    /// <summary>Runs frame by frame until the condition holds; fails after the limit.</summary>
-    static void Until(System.Func<bool> done, int limit = 600)
-    {
-        for (int i = 0; i < limit && !done(); i++)
-            Play.Do("frames 1");
-        Assert.True(done(), "condition not reached in " + limit + " frames");
-    }
-
     static string EndedJump()
     {
         Play.Jump(118);
-        Until(() => State == 4);
+        Assert.NotNull(Play.Until(() => State == 4));
         return Play.Do("frames 30");
     }
 
@@ -93,7 +85,7 @@ public class MenuTests
 
         Play.Relaunch();
         Play.Jump(104);
-        Until(() => State == 4);
+        Assert.NotNull(Play.Until(() => State == 4));
         string shorter = Play.Do("click NewJumper");
         int today = int.Parse(Label("tbs").text);
         Assert.InRange(today, 1, best - 1);
@@ -231,7 +223,7 @@ public class MenuTests
         Play.Do("click AutoPlay", "frames 20");
         Assert.Equal(1, State);
         Assert.True(Gm.GetTorso().position.x > 1);
-        Until(() => State >= 2);
+        Assert.NotNull(Play.Until(() => State >= 2));
         Assert.Equal(1, Play.Pref("Auto Jumps"));
 
         int rest = 0;
@@ -264,7 +256,7 @@ public class MenuTests
         Assert.True(Outlined("Tut3"));
 
         Play.Jump(104);
-        Until(() => Label("Tut3").color == tutorial.right, 200);
+        Assert.NotNull(Play.Until(() => Label("Tut3").color == tutorial.right, 200));
         Assert.True(Outlined("Tut4") && tutorial.image5.GetComponent<boostIconAnimation>().enabled);
         for (int i = 0; i < 60 && Label("Tut4").color != tutorial.right; i++)
             Play.Do("press space", "frames 4");

@@ -44,6 +44,21 @@ public static class Play
         return Do("hold d " + runFrames, "press space");
     }
 
+    /// <summary>
+    /// Runs the command (one frame by default) until the condition holds; the screen then, or null
+    /// if it never did.
+    /// </summary>
+    public static string Until(Func<bool> done, int maxFrames = 600, string command = "frames 1")
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            string screen = Do(command);
+            if (done())
+                return screen;
+        }
+        return null;
+    }
+
     public static GameObject Find(string name)
     {
         return GameScene.Find(name);
