@@ -179,7 +179,6 @@ public class Transform : Component, IEnumerable
         World.SyncTree(go);
     }
     public Transform root => p is null ? this : p.root;
-    public int childCount => kids.Count;
     public Transform GetChild(int index) => kids[index];
     public Transform FindChild(string path) => Find(path);
     public Transform Find(string path)

@@ -11,7 +11,6 @@ namespace UnityEngine;
 /// <summary>The host's handle on the engine: build a scene, run frames, unload.</summary>
 public static class Engine
 {
-    public static int FrameCount => World.frame;
 
     /// <summary>Runs build with messages held, then sends Awake/OnEnable to what is active, in creation order.</summary>
     public static void Load(Action build)

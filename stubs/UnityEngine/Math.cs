@@ -12,7 +12,6 @@ public struct Vector2
     public static Vector2 zero => new Vector2(0, 0);
     public static Vector2 one => new Vector2(1, 1);
     public static Vector2 up => new Vector2(0, 1);
-    public static Vector2 down => new Vector2(0, -1);
     public static Vector2 left => new Vector2(-1, 0);
     public static Vector2 right => new Vector2(1, 0);
 
@@ -48,7 +47,6 @@ public struct Vector3
     public static Vector3 zero => new Vector3(0, 0, 0);
     public static Vector3 one => new Vector3(1, 1, 1);
     public static Vector3 up => new Vector3(0, 1, 0);
-    public static Vector3 down => new Vector3(0, -1, 0);
     public static Vector3 left => new Vector3(-1, 0, 0);
     public static Vector3 right => new Vector3(1, 0, 0);
 
@@ -107,14 +105,10 @@ public struct Color
     public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
     public static Color white => new Color(1, 1, 1, 1);
-    public static Color black => new Color(0, 0, 0, 1);
     public static Color red => new Color(1, 0, 0, 1);
     public static Color green => new Color(0, 1, 0, 1);
-    public static Color blue => new Color(0, 0, 1, 1);
     public static Color yellow => new Color(1, 0.92156863f, 0.015686275f, 1);
     public static Color cyan => new Color(0, 1, 1, 1);
-    public static Color magenta => new Color(1, 0, 1, 1);
-    public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1);
     public static Color clear => new Color(0, 0, 0, 0);
 
     public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
