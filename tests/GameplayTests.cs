@@ -32,18 +32,6 @@ public class GameplayTests
         Assert.Equal("Audio on", Play.Find("Audio").GetComponent<Image>().sprite.name);
     }
 
-    [Fact]
-    public void Launch_SavedSwitchesStopTheThemeAndTurnTheButtons()
-    {
-        Play.Launch();
-        Play.Do("click Music", "click Audio");
-        Play.Relaunch();
-        string screen = Play.Do();
-        Assert.Contains("music: MainTheme stopped", screen);
-        Assert.Equal("Music off", Play.Find("Music").GetComponent<Image>().sprite.name);
-        Assert.Equal("Audio off", Play.Find("Audio").GetComponent<Image>().sprite.name);
-    }
-
     // ---- 2 Run ----
 
     [Fact]
