@@ -246,7 +246,7 @@ public static class GameScene
         gm.maxJumpBonusPerJumpper = 1.5f;
         gm.headMotorRange = 200;
         gm.ResetDeadBounceTime = 0.5f;
-        gm.jumpForce = new Vector2(6, 0);
+        gm.jumpForce = new Vector2(6, 20);
         gm.trip = new Vector2(10, 5);
         gm.lintuBonus = new Vector2(10, 10);
         gm.moveForce = new Vector2(2, 0);

@@ -272,8 +272,9 @@ public class GameplayTests
     {
         Play.Launch();
         Play.Jump(118);
-        Play.Do("frames 20");
-        // A player cannot place birds, so the scene's bird is put where the torso is next.
+        // Birds fly below y 1. A player cannot place them, so the scene's bird is put where the
+        // falling torso is next.
+        Assert.NotNull(Play.Until(() => Torso.velocity.y < 0 && Torso.position.y < 0));
         GameObject bird = Play.Find("Bird");
         bird.transform.position = Torso.position + Torso.velocity * Time.fixedDeltaTime;
         string screen = Play.Do("frames 1");
@@ -310,7 +311,7 @@ public class GameplayTests
     public void Job10_NextJumper_RecordsTheJumpKillsTheBodyAndCountsJumpers()
     {
         Play.Launch();
-        Play.Jump(118);
+        Play.Jump(104);
         Play.Do("frames 320");
         Rigidbody2D old = Torso;
         Rigidbody2D[] parts = Gm.getCurrentTorsoManager().BodyParts.Append(old).Append(Play.Find("Head").GetComponent<Rigidbody2D>()).ToArray();
@@ -326,6 +327,12 @@ public class GameplayTests
         Assert.True(Play.Pref("Longest Jump") > 20);
         Assert.All(parts, p => Assert.True(p.gameObject.layer == 13 && p.name == "Kuollut" && p.GetComponent<SpriteRenderer>().color == Gm.deadColor, p.name));
         Assert.Contains("runner state 1", Play.Do("hold d 10"));
+
+        // No part of the last jumper stays on the runway: the new runner takes off from the board.
+        Assert.All(parts, p => Assert.True(p.position.x > GameScene.RunwayEnd || p.position.y > 0, p.position.ToString()));
+        screen = Play.Jump(108);
+        Assert.Contains("runner state 2", screen);
+        Assert.Equal(0, Play.Pref("Dead Bounces"));
     }
 
     [Fact]

@@ -157,7 +157,7 @@ public class WorldTests
     public void WorldPieces_push_dead_parts_and_blast_on_a_dead_bounce()
     {
         Play.Launch();
-        Play.Jump(104);
+        Play.Jump(110);
         Play.Do("frames 400", "click NewJumper");
         Collider2D arm = Torso.transform.FindChild("ArmR/ArmHit").GetComponent<Collider2D>();
         Collider2D sweeper = Obj("DeadSwipper").GetComponent<Collider2D>();
@@ -165,21 +165,20 @@ public class WorldTests
         Play.Jump(104);
         var armHits = new List<Vector2>();   // velocity change x mass of dead parts entering
         var sweeps = new List<Vector2>();
-        var inside = new HashSet<(Collider2D, Collider2D)>();
         var radii = new List<float>();
+        Collider2D[] zones = { arm, sweeper };
         for (int f = 0; f < 200; f++)
         {
             List<Collider2D> dead = UnityEngine.Object.FindObjectsOfType<Collider2D>()
                 .Where(c => c.enabled && c.gameObject.layer == 13).ToList();
-            Dictionary<Collider2D, Vector2> before = dead.ToDictionary(c => c, c => c.attachedRigidbody.velocity);
+            var before = dead.ToDictionary(c => c, c => (v: c.attachedRigidbody.velocity, inside: zones.Where(z => Touch(z.bounds, c.bounds)).ToList()));
             Play.Do("frames 1");
             foreach (Collider2D c in dead)
-                foreach (Collider2D zone in new[] { arm, sweeper })
+                foreach (Collider2D zone in zones)
                 {
-                    if (!Touch(zone.bounds, c.bounds)) { inside.Remove((zone, c)); continue; }
-                    if (!inside.Add((zone, c))) continue;
+                    if (!Touch(zone.bounds, c.bounds) || before[c].inside.Contains(zone)) continue;
                     Rigidbody2D rb = c.attachedRigidbody;
-                    (zone == arm ? armHits : sweeps).Add((rb.velocity - before[c]) * rb.mass);
+                    (zone == arm ? armHits : sweeps).Add((rb.velocity - before[c].v) * rb.mass);
                 }
             if (bomb.gameObject.activeSelf) radii.Add(bomb.radius);
         }
@@ -202,7 +201,7 @@ public class WorldTests
         Assert.Equal(Math.Round(zone.x), zone.x);
         Assert.InRange(zone.x, 80, 149);
         Assert.NotEqual(100, zone.x);
-        Play.Do("hold d 118", "press space", "frames 51", "press space", "frames 60", "press space");
+        Play.Do("hold d 118", "press space", "frames 80", "press space");
         float g = Torso.gravityScale;
         Assert.True(g > 0 && g != 1);
         var seen = new List<(float x, float g)>();
