@@ -195,6 +195,13 @@ public static class Physics2D
                     if (!(rbs[j] is null) || cols[j].isTrigger) continue;
                     var other = cols[j].bounds;
                     if (!Overlap(own, other, delta, false)) continue;
+                    if (own.max.y <= other.min.y + 1e-4f)
+                    {
+                        // From below the collider is a ceiling: it stops the rise.
+                        delta.y = other.min.y - own.max.y;
+                        if (rb.v.y > 0) rb.v.y = 0;
+                        continue;
+                    }
                     delta.y += other.max.y - (own.min.y + delta.y);
                     if (rb.v.y < 0) rb.v.y = 0;
                     if (!rubbed) { rb.v.x *= 0.9f; rubbed = true; }
