@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Sets gravity scale back to 1 for anything entering the trigger except DeadSwipper. The entering
-/// object must have a Rigidbody2D.
+/// Sets gravity scale back to 1 for the body of anything entering the trigger except DeadSwipper.
 /// </summary>
 public class Normalize : MonoBehaviour {
 
@@ -16,7 +15,7 @@ public class Normalize : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D col)
     {
         if (col.name != "DeadSwipper")
-            col.GetComponent<Rigidbody2D>().gravityScale = 1;
+            col.attachedRigidbody.gravityScale = 1;
 
     }
 

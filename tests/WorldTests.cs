@@ -213,6 +213,18 @@ public class WorldTests
         Assert.Contains((-g), seen.Where(s => Math.Abs(s.x - zone.x) < 4).Select(s => s.g));
         Assert.All(seen.Where(s => s.x > zone.x + 6 && s.x < 157), s => Assert.Equal(g, s.g));
         Assert.Equal(1, seen.Last().g);                // past Normalize at x 160
+
+        // The arm's ArmHit collider sits on a child without a Rigidbody2D: its body is reset too.
+        Rigidbody2D arm = Torso.transform.FindChild("ArmR").GetComponent<Rigidbody2D>();
+        Assert.NotEqual(1, arm.gravityScale);
+        arm.transform.position = Pos("Normalize");     // a player cannot steer one arm
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { Play.Do("frames 1"); }
+        finally { Console.SetOut(console); }
+        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.Equal(1, arm.gravityScale);
     }
 
     [Fact]
