@@ -141,6 +141,8 @@ public static class Program
                 s.Append(!icon.gameObject.activeInHierarchy ? " -" : icon.enabled ? " on" : " off");
             }
             s.AppendLine();
+            s.Append("meter " + GameManager.Instance.powerMeter.getScale().ToString("0.00"));
+            s.AppendLine(" | switches: " + string.Join(", ", new[] { "Audio", "Music" }.Select(b => GameScene.Find(b).GetComponent<Image>().sprite.name)));
             List<string> panels = new List<string>();
             if (GameScene.Find("EndScreen").GetComponent<EndScreen>().isEnabled()) panels.Add("end screen");
             if (GameScene.Find("Hall of Fame").GetComponent<EndScreen>().isEnabled()) panels.Add("records");
