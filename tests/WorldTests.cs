@@ -17,6 +17,17 @@ public class WorldTests
     static Vector2 Offset(string name) => Obj(name).GetComponent<Renderer>().material.mainTextureOffset;
     static bool Lit(string name) => Obj(name).GetComponent<Light>().enabled;
 
+    /// <summary>What the action writes to the console (the engine's log).</summary>
+    static string Logged(Action action)
+    {
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
+    }
+
     // ---- 20 Followers and scenery ----
 
     [Fact]
@@ -218,12 +229,7 @@ public class WorldTests
         Rigidbody2D arm = Torso.transform.FindChild("ArmR").GetComponent<Rigidbody2D>();
         Assert.NotEqual(1, arm.gravityScale);
         arm.transform.position = Pos("Normalize");     // a player cannot steer one arm
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { Play.Do("frames 1"); }
-        finally { Console.SetOut(console); }
-        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.DoesNotContain("Exception", Logged(() => Play.Do("frames 1")));
         Assert.Equal(1, arm.gravityScale);
     }
 
@@ -353,13 +359,9 @@ public class WorldTests
     public void GAUser_with_nothing_to_send_warns_and_queues_nothing(int? year)
     {
         GA_Queue.Items.Clear();
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { new GA_User().NewUser(GA_User.Gender.Unknown, year, null, null, null, null, null, null, null, null, null); }
-        finally { Console.SetOut(console); }
+        string log = Logged(() => new GA_User().NewUser(GA_User.Gender.Unknown, year, null, null, null, null, null, null, null, null, null));
         Assert.Empty(GA_Queue.Items);
-        Assert.Contains("GA: No data to send with NewUser event; event will not be added to queue", log.ToString());
+        Assert.Contains("GA: No data to send with NewUser event; event will not be added to queue", log);
     }
 
     // ---- 25 MD5Wrapper.Md5Sum ----
