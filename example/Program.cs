@@ -127,6 +127,8 @@ public static class Program
             Rigidbody2D torso = GameManager.Instance.GetTorso();
             s.Append(" | runner state " + GameManager.Instance.getRunnerState());
             s.Append(" | torso " + torso.position + " speed " + torso.velocity);
+            s.Append(" | camera x " + Camera.main.transform.position.x.ToString("0.00"));
+            s.Append(" | face " + (GameManager.Instance.getCurrentTorsoManager().Head.GetComponent<SpriteRenderer>().sprite?.name ?? "-"));
         }
         s.AppendLine();
         foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled))
