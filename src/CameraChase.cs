@@ -92,9 +92,10 @@ public class CameraChase : MonoBehaviour {
 
     public void setNewTarget(Transform _newTarget)
     {
-        // Starts a glide back to startPosition; the chase resumes when a runner state above zero
-        // is seen or the x position matches.
+        // Starts a glide back to startPosition and holds the chase; the chase resumes when a
+        // runner state above zero is seen or the x position matches.
         this.lerpToStart = true;
+        this.update = false;
         target = _newTarget;
 
 

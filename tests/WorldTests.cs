@@ -71,14 +71,16 @@ public class WorldTests
     {
         Play.Launch();
         Play.Jump(118);
-        Play.Do("frames 350", "click NewJumper");
+        Play.Do("frames 350");
+        float from = Pos("Main Camera").x;
+        Play.Do("click NewJumper");
         Assert.True(Torso.position.x < 1);
         Assert.Equal(Torso.position, (Vector2)Pos("Spotlight"));
         Assert.Equal(0, Pos("MasterBG").x);
         Assert.Equal(0, Pos("bgparent").x);
         Assert.Equal(Vector2.zero, Offset("Plane 2"));
-        Assert.True(Pos("Main Camera").x > 50);
-        Play.Do("frames 50");                       // the camera glides back to its start
+        Assert.Equal(from + (5 - from) * 0.1f, Pos("Main Camera").x, 3); // the glide alone moves it
+        Play.Do("frames 60");                       // the camera glides back to its start
         Assert.True(Vector3.Distance(new Vector3(5, 0, -10), Pos("Main Camera")) < 0.5f);
         Play.Do("hold d 30");
         float x = Torso.position.x;
