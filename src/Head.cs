@@ -120,9 +120,9 @@ public class Head : MonoBehaviour {
         if (GameManager.Instance.getCurrentTorsoManager().ginger)
             return;
 
-        // This foreach casts each child Transform to PolygonCollider2D, so a child that is not one
-        // will throw.
-        foreach (PolygonCollider2D child in transform)
+        // Every face collider of the head and its children goes off; the chosen one comes back on
+        // below.
+        foreach (PolygonCollider2D child in GetComponentsInChildren<PolygonCollider2D>())
         {
             
             child.enabled = false;

@@ -121,9 +121,12 @@ public class GameplayTests
     public void Job4_Foul_RunningIntoTheRefereeFoulsAndWritesNoRecord()
     {
         Play.Launch();
+        // A head with a child, as the ginger's mullet, still changes its face.
+        new GameObject("Mullet").transform.parent = Gm.getCurrentTorsoManager().Head.transform;
         Play.Do("hold d 124");
         string screen = Play.Until(() => Gm._foul, 20);
         Assert.NotNull(screen);
+        Assert.Contains("face sad", screen);
         Assert.Contains("Distance: Foul! | Distance2: Foul! |", screen);
         Assert.Contains("sounds: Foul", screen);
         Assert.Equal(1, Play.Pref("Fouls"));
