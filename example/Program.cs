@@ -144,6 +144,7 @@ public static class Program
             }
             s.AppendLine();
             s.Append("meter " + GameManager.Instance.powerMeter.getScale().ToString("0.00"));
+            s.Append(" | fade " + GameScene.Find("Fade").GetComponent<Image>().color.a.ToString("0.00"));
             s.AppendLine(" | switches: " + string.Join(", ", new[] { "Audio", "Music" }.Select(b => GameScene.Find(b).GetComponent<Image>().sprite.name)));
             List<string> panels = new List<string>();
             if (GameScene.Find("EndScreen").GetComponent<EndScreen>().isEnabled()) panels.Add("end screen");

@@ -22,10 +22,12 @@ public class JuiceFadeIn : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
     {
-        // The fade is restarted every frame for as long as fade is set. startAlpha and time are
-        // never read.
+        // Setting fade starts one fade to endAlpha over time seconds. startAlpha is never read.
         if (fade)
-            image.CrossFadeAlpha(endAlpha, 100f, false);
+        {
+            image.CrossFadeAlpha(endAlpha, time, false);
+            fade = false;
+        }
 
 	}
 }

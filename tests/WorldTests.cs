@@ -109,6 +109,9 @@ public class WorldTests
         Obj("MeterFrame").transform.position += new Vector3(50, 20, 0);
         Play.Do("frames 1");
         Assert.Equal(new Vector3(200, 60, 0), Pos("MeterFrame")); // powerMeterIn pins it
+        Image fade = Obj("Fade").GetComponent<Image>();
+        Play.Do("frames 23");
+        Assert.Equal(0.25f, fade.color.a, 3);       // JuiceFadeIn: halfway through its time
 
         var scales = new HashSet<float>();
         var shades = new HashSet<Color>();
@@ -126,7 +129,6 @@ public class WorldTests
         Assert.True(scales.Count > 10);             // kisaKunto jitters
         Assert.True(shades.Count >= 2);             // JuiceColorPlay changes shade
         Assert.InRange(Pos("SidePanel").x, 59.9f, 60); // SlideInSlideOut eased in from -100
-        Image fade = Obj("Fade").GetComponent<Image>();
         Assert.True(fade.enabled);
         Assert.Equal(0.5f, fade.color.a);           // JuiceFadeIn: toward endAlpha
     }

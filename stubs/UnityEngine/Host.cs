@@ -37,6 +37,7 @@ public static class Engine
         World.Each("Update");
         if (Time.timeScale > 0) World.RunTimers();
         World.Each("LateUpdate");
+        UI.Graphic.FadeAll();
         GUI.BeginPass();
         World.Each("OnGUI");
         GUI.EndPass();
@@ -49,6 +50,7 @@ public static class Engine
     {
         World.Clear();
         Physics2D.Clear();
+        UI.Graphic.fading.Clear();
         Time.timeScale = 1;
         Time.deltaTime = 0;
         Input.Clear();

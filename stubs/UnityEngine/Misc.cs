@@ -145,7 +145,24 @@ namespace UnityEngine.UI
         {
             color = new Color(targetColor.r, targetColor.g, targetColor.b, useAlpha ? targetColor.a : color.a);
         }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => color.a = alpha;
+        /// <summary>Plain stand-in: the alpha moves from where it stands to alpha over duration seconds of game
+        /// time, its first step taken in the frame the fade starts.</summary>
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
+        {
+            fadeFrom = color.a; fadeTo = alpha; fadeStart = Time.time - Time.deltaTime; fadeTime = duration;
+            if (!fading.Contains(this)) fading.Add(this);
+            Fade();
+        }
+        float fadeFrom, fadeTo, fadeStart, fadeTime;
+        internal static readonly System.Collections.Generic.List<Graphic> fading = new();
+        /// <summary>One step of the alpha fades, as the canvas renders each frame.</summary>
+        internal static void FadeAll() { foreach (var g in fading.ToArray()) g.Fade(); }
+        void Fade()
+        {
+            float k = fadeTime > 0 ? Mathf.Clamp01((Time.time - fadeStart) / fadeTime) : 1;
+            color.a = Mathf.Lerp(fadeFrom, fadeTo, k);
+            if (k >= 1 || destroyed) fading.Remove(this);
+        }
     }
 
     public class Image : Graphic
