@@ -77,8 +77,8 @@ public class SettingsManager : MonoBehaviour
             _transform.position = nextY;
 
             Vector3 oldRotate = settingsIcon.rotation.eulerAngles;
-            oldRotate += rotate;
-            settingsIcon.localEulerAngles = -oldRotate;
+            oldRotate -= rotate;
+            settingsIcon.localEulerAngles = oldRotate;
 
             if (_transform.position.y >= hideY)
             {
