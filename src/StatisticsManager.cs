@@ -24,9 +24,8 @@ public class StatisticsManager : MonoBehaviour {
 
     void Awake()
     {
-        // The condition is true whenever no instance exists yet and also when another one does, so
-        // the newest object always takes over and the Destroy branch can never run.
-        if (instance != this || instance != null)
+        // The first object is the instance; a later one is destroyed while it exists.
+        if (instance == null)
             instance = this;
         else
             Destroy(this.gameObject);
