@@ -53,10 +53,10 @@ public class kisaKunto : MonoBehaviour {
     }
 
     /// <summary>
-    /// Calling reset while the draw is still running schedules a second Invoke chain, which makes
-    /// draws happen more often.
+    /// Starts the draw again; a draw still pending is dropped, so only one Invoke chain runs.
     /// </summary>
     public void reset() {
+        CancelInvoke("arvonta");
         Invoke("arvonta", arvontaVali);
         isArvonta = true;
     }
