@@ -21,14 +21,14 @@ public class limb : MonoBehaviour {
             // Chance is 1 in 2048. Range(int, int) excludes the max, so the result is 0..2047.
             if (Random.Range(0, 2048) == 1099)
             {
-                // Parts on layer 19 shrink instead of grow, and the return skips every other
-                // randomisation for them.
+                // Parts on layer 19 shrink instead of grow, and skip every other randomisation
+                // for them; their hinge is still registered below.
                 if (gameObject.layer == 19)
                 {
                     Vector3 v = transform.localScale * 0.3f;
                     transform.localScale = v;
                     GameManager.Instance.audioRandomEffect();
-                    return;
+                    goto hinge;
                 }
                 else
                 {
@@ -75,6 +75,7 @@ public class limb : MonoBehaviour {
         }
        // About 1 in 2221 parts never get their hinge re-enabled on a foul, and that limb comes
        // loose.
+       hinge:
        if (Random.Range(1, 2222) != 4 && GetComponent<HingeJoint2D>()) {
             hj = GetComponent<HingeJoint2D>();
             isHingeJoint = true;
