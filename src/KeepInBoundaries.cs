@@ -17,7 +17,7 @@ public class KeepInBoundaries : MonoBehaviour {
             position.y = downBoundary + bleed;
 
         if (transform.position.x < leftBoundary)
-            position.x = 7f;
+            position.x = leftBoundary + bleed;
 
 
         transform.position = position;
