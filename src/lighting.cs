@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Trigger zone that flips gravity upward for any body inside it. On exit the gravity sign is
-/// restored, but the magnitude set by limb randomisation is kept.
+/// Trigger zone that flips gravity upward for any body inside it. On exit gravity points down
+/// again, whatever its sign was before; the magnitude set by limb randomisation is kept.
 /// </summary>
 public class lighting : MonoBehaviour {
 
