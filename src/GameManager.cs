@@ -229,9 +229,8 @@ public class GameManager : MonoBehaviour
     
     void Awake()
     {
-        // This condition is true whenever instance is not this object, so every new instance takes
-        // over the static reference and the Destroy branch never runs in practice.
-        if (instance != this || instance != null)
+        // The first object is the instance; a later one is destroyed while it exists.
+        if (instance == null)
         {
             instance = this;
         }
