@@ -764,23 +764,23 @@ public class GameManager : MonoBehaviour
 
             // The default extra push is 17 units forward; when falling, the vertical velocity is
             // mirrored first and a smaller (3, 4) push is used instead.
-            Vector2 a = new Vector2(17, 0);
+            Vector2 extraPush = new Vector2(17, 0);
 
             spinEffect.transform.position = currentTorso.transform.position;
             spinEffect.SetActive(true);
 
             if (TorsoRigidbody.velocity.y < 0)
             {
-                Vector2 b = TorsoRigidbody.velocity;
-                b.y = -b.y;
-                TorsoRigidbody.velocity = b;
-                a = new Vector2(3, 4);
+                Vector2 mirrored = TorsoRigidbody.velocity;
+                mirrored.y = -mirrored.y;
+                TorsoRigidbody.velocity = mirrored;
+                extraPush = new Vector2(3, 4);
             }
 
             // The same impulse is added to every body part and then again to the torso, so the
             // torso also gets it twice if it is one of the body parts.
-            addForceToAllBodyParts(jumpForce * Instance.getPlayerCountBonus() + a);
-            TorsoRigidbody.AddForce(jumpForce * Instance.getPlayerCountBonus() + a, ForceMode2D.Impulse);
+            addForceToAllBodyParts(jumpForce * Instance.getPlayerCountBonus() + extraPush);
+            TorsoRigidbody.AddForce(jumpForce * Instance.getPlayerCountBonus() + extraPush, ForceMode2D.Impulse);
             currentTorsoManager.randomEffects();
             audioBoostJump();
             BoostCount++;
@@ -856,7 +856,7 @@ public class GameManager : MonoBehaviour
             RandomizeTorso();
 
             // Read once, since every read raises the stored multiplier.
-            float b = DeadBounceBonus;
+            float bonus = DeadBounceBonus;
 
             foreach (Rigidbody2D rb in currentTorsoManager.BodyParts)
             {
@@ -870,23 +870,23 @@ public class GameManager : MonoBehaviour
                 MiloIndika.y = -MiloIndika.y;
                 rb.velocity = MiloIndika;
             }
-            Vector2 nkmv = TorsoRigidbody.velocity;
+            Vector2 bounceVelocity = TorsoRigidbody.velocity;
 
-            if (nkmv.x < 20)
+            if (bounceVelocity.x < 20)
             {
-                nkmv.x = 20;
+                bounceVelocity.x = 20;
             }
             // The torso is mirrored upward with 20 more, and its forward speed is scaled then
-            // raised by 40; with x = 20 and b = 1.53 this gives 70.6.
-            nkmv.y = -nkmv.y + 20;
-            nkmv.x = nkmv.x * b + 40;
+            // raised by 40; with x = 20 and bonus = 1.53 this gives 70.6.
+            bounceVelocity.y = -bounceVelocity.y + 20;
+            bounceVelocity.x = bounceVelocity.x * bonus + 40;
 
-            TorsoRigidbody.velocity = nkmv;
+            TorsoRigidbody.velocity = bounceVelocity;
 
-            nkmv = HeadRigidbody.velocity;
+            bounceVelocity = HeadRigidbody.velocity;
 
-            nkmv.x = nkmv.x * b;
-            HeadRigidbody.AddForce(nkmv, ForceMode2D.Impulse);
+            bounceVelocity.x = bounceVelocity.x * bonus;
+            HeadRigidbody.AddForce(bounceVelocity, ForceMode2D.Impulse);
 
 
             LupaBoostataJumpStart();

@@ -43,11 +43,11 @@ public class Head : MonoBehaviour {
                     if (Random.Range(0, 10) == 0)
                     {
 
-                        JointMotor2D _head = candidate.motor;
-                        _head.motorSpeed = Random.Range(-(GameManager.Instance.headMotorRange), GameManager.Instance.headMotorRange);
+                        JointMotor2D motor = candidate.motor;
+                        motor.motorSpeed = Random.Range(-(GameManager.Instance.headMotorRange), GameManager.Instance.headMotorRange);
                         // JointMotor2D is a struct, so the changed copy has to be assigned back to
                         // the joint for the change to take effect.
-                        candidate.motor = _head;
+                        candidate.motor = motor;
                         candidate.useMotor = true;
 
                         
