@@ -29,7 +29,7 @@ public class BackgroundScroll : MonoBehaviour
         _renderer = transform.FindChild("bgparent/bgScroll").GetComponent<Renderer>();
         bgParent = transform.FindChild("bgparent");
 
-        bgParentStartPos = bgParent.transform.position;
+        bgParentStartPos = bgParent.position;
 
         foreach (Transform t in bgs)
         {

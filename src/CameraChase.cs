@@ -53,9 +53,9 @@ public class CameraChase : MonoBehaviour {
         if(lerpToStart == true)
         {
             Vector3 target_ = transform.position;
-            target_.x = target.transform.position.x + state3.x;
-            target_.y = target.transform.position.y + state3.y;
-            target_.z = target.transform.position.z + state3.z;
+            target_.x = target.position.x + state3.x;
+            target_.y = target.position.y + state3.y;
+            target_.z = target.position.z + state3.z;
 
             // Lerp only closes part of the gap each frame, so this exact x comparison may take
             // many frames to become true.
@@ -78,11 +78,11 @@ public class CameraChase : MonoBehaviour {
                
                 Vector3 target_ = transform.position;
 
-                target_.x = target.transform.position.x + cameraValues.x;
+                target_.x = target.position.x + cameraValues.x;
                 // Height is pinned to the y recorded in Start, so only horizontal motion is
                 // tracked.
                 target_.y = startY;
-                target_.z = target.transform.position.z + cameraValues.z;
+                target_.z = target.position.z + cameraValues.z;
                 transform.position = Vector3.SmoothDamp(transform.position, target_, ref velocity, this.speed);
             }
         }

@@ -69,7 +69,7 @@ public class FlyingThing : MonoBehaviour {
     {
 
         // Hits far from the torso are ignored, so off-screen flyers can't give boosts.
-        if (Vector3.Distance(transform.position, GameManager.Instance.GetTorso().gameObject.transform.position) > GameManager.Instance.distanceOutOFscreen) 
+        if (Vector3.Distance(transform.position, GameManager.Instance.GetTorso().transform.position) > GameManager.Instance.distanceOutOFscreen) 
             return;
 
         if(giveBoost == true)

@@ -284,7 +284,7 @@ public class GameManager : MonoBehaviour
         // flag is written as 1 straight away, so the tutorial shows only once per device.
         if (PlayerPrefs.GetInt("FirstTime") == 0)
         {
-            tutorial = GameObject.FindWithTag("Tutorial").gameObject.GetComponent<Tutorial>();
+            tutorial = GameObject.FindWithTag("Tutorial").GetComponent<Tutorial>();
             isTutorial = true;
             tutorial.gameObject.SetActive(true);
 
@@ -293,7 +293,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            tutorial = GameObject.FindWithTag("Tutorial").gameObject.GetComponent<Tutorial>();
+            tutorial = GameObject.FindWithTag("Tutorial").GetComponent<Tutorial>();
             isTutorial = false;
             tutorial.gameObject.SetActive(false);
         }
@@ -1021,7 +1021,7 @@ public class GameManager : MonoBehaviour
            
                 currentTorso = newPlayer.transform.FindChild("Torso").gameObject;
                 TorsoRigidbody = currentTorso.GetComponent<Rigidbody2D>();
-                currentTorsoManager = newPlayer.transform.FindChild("Torso").gameObject.GetComponent<TorsoManager>();
+                currentTorsoManager = newPlayer.transform.FindChild("Torso").GetComponent<TorsoManager>();
                 head = newPlayer.transform.FindChild("Torso/Head").GetComponent<Head>();
                 HeadRigidbody = head.GetComponent<Rigidbody2D>();
                 cameraChase.setNewTarget(currentTorso.transform);

@@ -40,9 +40,9 @@ public class MasterBGscroller : MonoBehaviour {
         player = GameObject.Find("Torso").GetComponent<Rigidbody2D>();
         Runner = GameObject.Find("Runner").GetComponent<Rigidbody2D>();
         
-        bg0position = transform.FindChild("bg0").transform.position;
+        bg0position = transform.FindChild("bg0").position;
         
-        bg4position = transform.FindChild("bg4").transform.position;
+        bg4position = transform.FindChild("bg4").position;
     }
 	
     void Update()

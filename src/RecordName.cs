@@ -21,7 +21,7 @@ public class RecordName : MonoBehaviour {
         // HallOfFameRecordNames must have at least as many entries as recordNames, or this throws.
         for (int i = 0; i < recordNames.Length; i++)
         {
-            recordNames[i].text = StatisticsManager.Instance.HallOfFameRecordNames[i].ToString();
+            recordNames[i].text = StatisticsManager.Instance.HallOfFameRecordNames[i];
             // A key that was never saved reads as 0.
             recordScores[i].text = PlayerPrefs.GetInt(StatisticsManager.Instance.HallOfFameRecordNames[i]).ToString();
         }

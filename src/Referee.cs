@@ -8,7 +8,7 @@ public class Referee : MonoBehaviour {
 	void Start () {
 
 
-        cMoveParts = GameManager.Instance.getCurrentTorsoManager().transform.parent.gameObject.GetComponent<moveParts>();
+        cMoveParts = GameManager.Instance.getCurrentTorsoManager().transform.parent.GetComponent<moveParts>();
 
 
 	}

@@ -155,10 +155,10 @@ public class moveParts : MonoBehaviour {
         Ray2D ray;
         ray = new Ray2D();
         ray.direction = Vector2.up;
-		if (VasenPonnistusJalka.transform.position.x > OikeaPonnistusJalka.transform.position.x) {
-			ray.origin = (Vector2)VasenPonnistusJalka.transform.position;
+		if (VasenPonnistusJalka.position.x > OikeaPonnistusJalka.position.x) {
+			ray.origin = VasenPonnistusJalka.position;
 		} else
-			ray.origin = (Vector2)OikeaPonnistusJalka.transform.position;
+			ray.origin = OikeaPonnistusJalka.position;
 
 		hit = Physics2D.Raycast(ray.origin, ray.direction, rayLenght, mask);
 

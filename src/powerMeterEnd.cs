@@ -17,8 +17,8 @@ public class powerMeterEnd : MonoBehaviour {
     // Use this for initialization
     void Start() {
         middle = GetComponent<RectTransform>();
-        maxX = fillMeter.transform.position.x;
-        maskStartPosition = mask.transform.position;
+        maxX = fillMeter.position.x;
+        maskStartPosition = mask.position;
         // The mask steps by a fraction of the screen width. For example, 1920 px × 0.01 gives 19.2
         // px per press.
         maskMoveValue = Screen.width * saataja;
@@ -36,15 +36,15 @@ public class powerMeterEnd : MonoBehaviour {
 	            middle.localScale = kisaValue;
 			}
 
-            Vector3 moveValue = mask.transform.position;
+            Vector3 moveValue = mask.position;
 
-            moveValue.x = mask.transform.position.x - (maskMoveValue / 4f);
+            moveValue.x = mask.position.x - (maskMoveValue / 4f);
             
             // The mask is never moved right of the fill meter's start x.
             if (moveValue.x > maxX) {
                 moveValue.x = maxX;
             }
-            mask.transform.position = moveValue;
+            mask.position = moveValue;
         }
     }
 
@@ -53,10 +53,10 @@ public class powerMeterEnd : MonoBehaviour {
 		kisaValue.x = middle.localScale.x + value;
 		middle.localScale = kisaValue;
 
-        Vector3 moveValue = mask.transform.position;
+        Vector3 moveValue = mask.position;
 
-        moveValue.x = mask.transform.position.x + maskMoveValue;
-        mask.transform.position = moveValue;
+        moveValue.x = mask.position.x + maskMoveValue;
+        mask.position = moveValue;
 
     }
 
@@ -69,6 +69,6 @@ public class powerMeterEnd : MonoBehaviour {
         Vector3 scale = transform.localScale;
         scale.x = 1;
         middle.localScale = scale;
-        mask.transform.position = maskStartPosition;
+        mask.position = maskStartPosition;
     }
 }

@@ -109,8 +109,8 @@ public class restInPeace : MonoBehaviour {
 		if (_enabled && !GameManager.Instance.deadBounce) {
 			// Layer 13 is the one _restInPeace assigns, so this skips parts already dead and
 			// reacts only to hits on dead parts.
-			if (transform.gameObject.layer != 13) {
-				if (col.transform.gameObject.layer == 13) {
+			if (gameObject.layer != 13) {
+				if (col.gameObject.layer == 13) {
 					if (!IngoreDeadBoos) {
 						
 						GameManager.Instance.useDeadBounce (col.transform.position);
