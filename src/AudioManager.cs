@@ -85,8 +85,7 @@ public class AudioManager : MonoBehaviour {
         if (soundOff)
             return null;
         // With no emitter, the sound plays at the world origin.
-        Vector3 zero = new Vector3(0, 0, 0);
-        return Play(clip, zero, 1.0f, 1.0f);
+        return Play(clip, Vector3.zero, 1.0f, 1.0f);
     }
 
     public AudioSource Play(AudioClip clip, Transform emitter, float volume)

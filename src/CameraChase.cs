@@ -52,11 +52,6 @@ public class CameraChase : MonoBehaviour {
 
         if(lerpToStart == true)
         {
-            Vector3 target_ = transform.position;
-            target_.x = target.position.x + state3.x;
-            target_.y = target.position.y + state3.y;
-            target_.z = target.position.z + state3.z;
-
             // Lerp only closes part of the gap each frame, so this exact x comparison may take
             // many frames to become true.
             transform.position = Vector3.Lerp(transform.position, startPosition, Time.deltaTime * 5);

@@ -400,9 +400,9 @@ public class GameManager : MonoBehaviour
                     {
                         if (autoPlay)
                         {
-                            TimeToEndScreen -= 1 * Time.deltaTime;
+                            TimeToEndScreen -= Time.deltaTime;
                         }
-                        TimeToEndScreen -= 1 * Time.deltaTime;
+                        TimeToEndScreen -= Time.deltaTime;
                     }
                         
                     else { TimeToEndScreen = 3; }

@@ -62,14 +62,12 @@ public class Head : MonoBehaviour {
         // multiply together.
         if (Random.Range(0, 2048) == 1099)
         {
-            Vector3 currentScale = transform.localScale * 5;
-            transform.localScale = currentScale;
+            transform.localScale = transform.localScale * 5;
             GameManager.Instance.audioRandomEffect();
         }
         if (Random.Range(0, 1024) == 122)
         {
-            Vector3 currentScale = transform.localScale * 0.3f;
-            transform.localScale = currentScale;
+            transform.localScale = transform.localScale * 0.3f;
             GameManager.Instance.changeFace(1);
             GameManager.Instance.audioRandomEffect();
         }

@@ -25,15 +25,13 @@ public class limb : MonoBehaviour {
                 // for them; their hinge is still registered below.
                 if (gameObject.layer == 19)
                 {
-                    Vector3 v = transform.localScale * 0.3f;
-                    transform.localScale = v;
+                    transform.localScale = transform.localScale * 0.3f;
                     GameManager.Instance.audioRandomEffect();
                     goto hinge;
                 }
                 else
                 {
-                    Vector3 v = transform.localScale * 5;
-                    transform.localScale = v;
+                    transform.localScale = transform.localScale * 5;
                     GameManager.Instance.audioRandomEffect();
 
                 }
@@ -41,8 +39,7 @@ public class limb : MonoBehaviour {
 
             if (Random.Range(0, 1548) == 1099)
             {
-                Vector3 v = transform.localScale * 0.01f;
-                transform.localScale = v;
+                transform.localScale = transform.localScale * 0.01f;
                 GameManager.Instance.audioRandomEffect();
             }
 

@@ -53,6 +53,6 @@ public class simpleBgScroll : MonoBehaviour {
 	{
 		player = _player;
 		moveParts = player.transform.parent.GetComponent<Rigidbody2D>();
-		_renderer.material.mainTextureOffset = new Vector2(0, 0);
+		_renderer.material.mainTextureOffset = Vector2.zero;
 	}
 }
