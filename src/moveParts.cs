@@ -113,9 +113,9 @@ public class moveParts : MonoBehaviour {
 
 
     /// <summary>
-    /// Despite its name, it makes every body part dynamic so the ragdoll can fall freely.
+    /// Turns isKinematic off on every body part so the ragdoll can fall freely.
     /// </summary>
-    void disableKineticBody()
+    void disableKinematicBody()
     {
 
         torsoManager.Torso.isKinematic = false;
@@ -209,7 +209,7 @@ public class moveParts : MonoBehaviour {
         GameManager.Instance.changeFace(1);
         Torso.transform.parent = null;
         anim.enabled = false;
-        disableKineticBody();
+        disableKinematicBody();
         torsoRigidBody.isKinematic = false;
         Vector2 tripForceRandom = _rigidbody.velocity;
         // Each trip axis is drawn from 0.5 to 1.5 times GameManager.trip. For example, trip.x 10
@@ -236,7 +236,7 @@ public class moveParts : MonoBehaviour {
             Torso.transform.parent = null;
             torsoRigidBody.isKinematic = false;
             anim.enabled = false;
-            disableKineticBody();
+            disableKinematicBody();
             jumpForce = _rigidbody.velocity;
 			Vector2 boost = GameManager.Instance.jumpForce;
 			// A meter scale under 1.5 halves the limb boost. The torso and head always get the
